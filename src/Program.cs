@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.ComponentModel;
 using System.Diagnostics;
 
 namespace ConsoleApp1 {
@@ -11,7 +12,7 @@ namespace ConsoleApp1 {
             if (proc_name.Length > 0) {
                 Console.WriteLine (string.Format (">>> [{0}] {1}", proc_name, proc_arg));
 
-                Process process = Process.Start (
+                using Process process = Process.Start (
                     new ProcessStartInfo {
                         FileName = proc_name, //Include path if file not in pth
                         UseShellExecute = false,
@@ -40,13 +41,13 @@ namespace ConsoleApp1 {
             try {
                 Console.WriteLine("Current directory: {0}", Directory.GetCurrentDirectory());
                 Directory.SetCurrentDirectory(Environment.GetEnvironmentVariable("TEMP"));
-            } catch (DirectoryNotFoundException e) {
+            } catch (Exception e) when (e is DirectoryNotFoundException || e is ArgumentException) {
                 Console.WriteLine("The specified directory does not exist. {0}", e);
             }
             Console.WriteLine("Current directory: {0}", Directory.GetCurrentDirectory());
             try {
                 runpro ("mcbuilder.exe", "");
-            } catch (DirectoryNotFoundException e) {
+            } catch (Exception e) when (e is DirectoryNotFoundException || e is Win32Exception) {
                 Console.WriteLine("Error: {0}", e);
             }
         }

@@ -5,14 +5,14 @@ using Xunit;
 
 namespace ConsoleApp1.Tests {
     public class ProgramTests {
-        private static string run (string temp)
+        private static string run (string temp, bool withTool = true)
         {
             string stubs = Path.GetFullPath (Path.Combine (AppContext.BaseDirectory, "../../../../stubs"));
             ProcessStartInfo info = new ProcessStartInfo (Path.Combine (AppContext.BaseDirectory, "ConsoleApp1")) {
                 RedirectStandardOutput = true
             };
             info.Environment["TEMP"] = temp;
-            info.Environment["PATH"] = stubs + ":" + Environment.GetEnvironmentVariable ("PATH");
+            info.Environment["PATH"] = (withTool ? stubs + ":" : "") + Environment.GetEnvironmentVariable ("PATH");
             Process process = Process.Start (info);
             string output = process.StandardOutput.ReadToEnd ();
             process.WaitForExit ();
@@ -26,6 +26,7 @@ namespace ConsoleApp1.Tests {
             string output = run (temp);
             Assert.Contains ("Current directory: " + temp + "\n>>> [mcbuilder.exe] \nmcbuilder ran in " + temp + "\n<<< [mcbuilder.exe] finished", output);
             Assert.DoesNotContain ("stderr", output);
+            Assert.Contains ("Error: System.ComponentModel.Win32Exception", run (temp, false));
         }
 
         [Fact]
@@ -34,6 +35,7 @@ namespace ConsoleApp1.Tests {
             string output = run (Path.Combine (Path.GetTempPath (), Guid.NewGuid ().ToString ()));
             Assert.Contains ("The specified directory does not exist.", output);
             Assert.Contains ("<<< [mcbuilder.exe] finished", output);
+            Assert.Contains ("<<< [mcbuilder.exe] finished", run (null));
         }
     }
 }
